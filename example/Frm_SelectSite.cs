@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Station.Common;
 using Station.ORM.Attemper;
 
 namespace Station.Common.Example

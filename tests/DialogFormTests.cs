@@ -1,6 +1,5 @@
 using System.Reflection;
 using System.Windows.Forms;
-using Station.Common;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using Station.Common;
 using Station.ORM;
 using Station.ORM.Attemper;
 using Xunit;
