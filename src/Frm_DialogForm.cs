@@ -26,6 +26,15 @@ namespace Station.Common
 
         private DialogMode mode;
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         #region InitializeComponent
         private void InitializeComponent()
         {

@@ -133,7 +133,7 @@ namespace Station.Common
                 {
                     // Return accepts the highlighted match, which TextChanged preselects as the
                     // first row.
-                    if (listView_site.Items.Count > 0)
+                    if (listView_site.SelectedItems.Count > 0)
                     {
                         selectedSite = (Site)listView_site.SelectedItems[0].Tag;
                         OnSiteSelected();
@@ -215,10 +215,11 @@ namespace Station.Common
             {
                 listView_site.Items.Clear();
                 listView_site.Visible = true;
-                string sText = textBox_site.Text.ToUpper();
+                string sText = textBox_site.Text.ToUpper().TrimStart(',');
 
-                // Only the text before the first comma is used. The text shown after a pick,
-                // "ABC,XYZ,Name", filters by "ABC", the local code.
+                // Leading commas are dropped, then only the text before the next comma is used. The
+                // text shown after a pick, "ABC,XYZ,Name", filters by "ABC", the local code, and
+                // ",XYZ,Name", for a stop without one, by "XYZ".
                 if (sText.IndexOf(",") > -1)
                     sText = sText.Substring(0,sText.IndexOf(","));
 

@@ -82,6 +82,32 @@ namespace Station.Common.Tests
             Assert.Equal("105,ST,汕头", textBox.Text);
             Assert.False(listView.Visible);
             Assert.Equal(3, selected);
+
+            // A stop without a local code stays picked on a second Return.
+            textBox.Text = "gm";
+            Call("textBox_site_KeyDown", new KeyEventArgs(Keys.Return));
+            Call("textBox_site_KeyDown", new KeyEventArgs(Keys.Return));
+            Assert.Equal("GM", selector.SelectedSite.SiteCode);
+
+            // Return with matches listed but none highlighted picks nothing and says so.
+            textBox.Text = "g";
+            listView.Items[0].Selected = false;
+            int boxes = 0;
+            Timer closer = new Timer();
+            closer.Tick += delegate
+            {
+                Form box = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (box != host)
+                {
+                    boxes++;
+                    box.Close();
+                }
+            };
+            closer.Start();
+            Call("textBox_site_KeyDown", new KeyEventArgs(Keys.Return));
+            closer.Dispose();
+            Assert.Equal("GM", selector.SelectedSite.SiteCode);
+            Assert.Equal(1, boxes);
         }
 
         [Fact]
